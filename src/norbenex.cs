@@ -1,4 +1,6 @@
+using System;
 using System.Diagnostics;
+using System.IO;
 using System.Runtime.CompilerServices;
 using Microsoft.VisualC;
 using Microsoft.VisualBasic.CompilerServices;
@@ -7,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Nativ
 {
-	partial class ReopenedFileTraceListener : TraceListener
+	public partial class ReopenedFileTraceListener : TraceListener
 	{
 		protected string fileName;
 
@@ -19,6 +21,16 @@ namespace Nativ
 		public ReopenedFileTraceListener(string f)
 		{
 			fileName = f;
+		}
+
+		public override void Write(string message)
+		{
+			File.AppendAllText(fileName, message);
+		}
+
+		public override void WriteLine(string message)
+		{
+			Write(message + Environment.NewLine);
 		}
 	}
 	
