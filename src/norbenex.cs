@@ -34,7 +34,7 @@ namespace Nativ
 		}
 	}
 	
-	partial class Log
+	public partial class Log
 	{
 		static ReopenedFileTraceListener traceListener = null;
 		public static bool DebugMode = false;
@@ -48,6 +48,15 @@ namespace Nativ
 		public static void Entry(string reportString)
 		{
 			Log.Entry(reportString, false);
+		}
+
+		public static void Entry(string reportString, bool longFormat)
+		{
+			if (traceListener == null)
+			{
+				traceListener = new ReopenedFileTraceListener(Path.ChangeExtension(Application.ExecutablePath, ".log"));
+			}
+			traceListener.WriteLine(DateTime.Now.ToString(longFormat ? dateTimeFormatLong : dateTimeFormatShort) + reportString);
 		}
 
 		public static void DebugEntry(string reportString)
