@@ -1,10 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.CompilerServices;
-using Microsoft.VisualC;
-using Microsoft.VisualBasic.CompilerServices;
-using System.Web;
 using System.Windows.Forms;
 
 namespace Nativ
